@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "System/MatchStats")]
+public class MatchStats : ScriptableObject
+{
+    public int scoreA;
+    public int scoreB;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "System/PlayerSelection")]
+public class PlayerSelection : ScriptableObject
+{
+    public int selectedClass;
+}
