@@ -82,7 +82,11 @@ public static class Scenes
                 b.player = player;
             });
             Join(changed, bars[i].SetHealth);
-            Make<SetCharacterPicture>(s => s.player = player);
+            Make<SetCharacterPicture>(s =>
+            {
+                s.gameObject.AddComponent<Image>();
+                s.player = player;
+            });
         }
         Join(damageReceived, Make<PlaySoundOnEvent>(p => p.soundEffect = Clip("hit")).PlaySoundEffect);
         Make<HitEffect>(h =>

@@ -1,12 +1,11 @@
 // Part of the plain stand-in for the Unity engine (see UnityEngine.cs): scenes, UI and events.
-using System;
 using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name { get; internal set; }
+        public string name;
     }
 
     public static class SceneManager

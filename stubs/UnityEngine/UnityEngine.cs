@@ -48,8 +48,6 @@ public sealed class GameObject : Object
 
     Component AddComponent(Type type)
     {
-        foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-            if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
         var c = (Component)Activator.CreateInstance(type, true);
         c.gameObject = this;
         components.Add(c);
@@ -118,19 +116,8 @@ public class Transform : Component
 
 public class Behaviour : Component
 {
-    bool on = true;
+    public bool enabled = true;
     internal bool awoken, started;
-
-    public bool enabled
-    {
-        get => on;
-        set
-        {
-            if (on == value) return;
-            on = value;
-            if (awoken && gameObject.activeSelf) Send(value ? "OnEnable" : "OnDisable");
-        }
-    }
 
     internal void Send(string message) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
         ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
@@ -168,8 +155,7 @@ public struct Vector3 { public float x, y, z; }
 
 public struct Quaternion
 {
-    public float x, y, z, w;
-    public static Quaternion identity => new Quaternion { w = 1 };
+    public static Quaternion identity => default;
 }
 
 public static class Time
@@ -208,8 +194,7 @@ public class SerializeField : Attribute { }
 
 public class RequireComponent : Attribute
 {
-    internal Type type;
-    public RequireComponent(Type requiredComponent) => type = requiredComponent;
+    public RequireComponent(Type requiredComponent) { }
 }
 
 public static class Engine
@@ -242,7 +227,6 @@ public static class Engine
             later.Remove(l);
             l.obj.Kill();
         }
-        keys = new KeyCode[0];
     }
 
     static List<MonoBehaviour> Live() => objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled).ToList();
