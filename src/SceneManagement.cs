@@ -68,6 +68,7 @@ public class SceneManagement : MonoBehaviour
         if (currentSceneName == "1.IntroScene")
         {
             SceneManager.LoadScene("2.MainMenuScene");
+            currentSceneName = "2.MainMenuScene";
         }
     }
 
