@@ -28,7 +28,7 @@ public class Object
     internal virtual void Kill() => destroyed = true;
     public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => original.Copy(position);
-    public static T FindObjectOfType<T>() where T : Object => Engine.objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+    public static T FindObjectOfType<T>() where T : Object => Engine.Active().OfType<T>().FirstOrDefault();
 }
 
 public sealed class GameObject : Object
@@ -229,7 +229,8 @@ public static class Engine
         }
     }
 
-    static List<MonoBehaviour> Live() => objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled).ToList();
+    internal static IEnumerable<Component> Active() => objects.Where(g => g.activeSelf).SelectMany(g => g.components);
+    static List<MonoBehaviour> Live() => Active().OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled).ToList();
 
     internal static void Step(MonoBehaviour owner, IEnumerator routine)
     {
